@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DiamondManager : MonoBehaviour
+{
+	public int Diamond;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnergyManager : MonoBehaviour
+{
+	public int Energy;
+}
