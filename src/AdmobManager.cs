@@ -58,7 +58,7 @@ public class AdmobManager : MonoBehaviour {
 
         if (ShowRewardVideoOnLoad)
         {
-            GameObject obj = Instantiate(VideoAdAlertPopup) as GameObject;
+            Instantiate(VideoAdAlertPopup);
             ShowRewardVideoOnLoad = false;
         }
 
